@@ -1,0 +1,7 @@
+public class AnalyticsService
+{
+	public static void Report(string eventName)
+	{
+		Analytics.LogEvent(eventName);
+	}
+}

@@ -1,0 +1,7 @@
+public class SocialService
+{
+	public static void SetScore(int score)
+	{
+		Leaderboard.ReportScore(score);
+	}
+}
