@@ -80,6 +80,7 @@ public class ScoreManager : MonoBehaviour
 
     public void ShowBestScoreCelebration()
     {
+        StartCoroutine(CelebrateBestScore());
     }
 
     public void HideBestScoreCelebration()

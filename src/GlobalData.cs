@@ -1,0 +1,5 @@
+public class GlobalData
+{
+	public static bool isInPause;
+	public static bool isInGamePlay;
+}
