@@ -3,7 +3,6 @@ using UnityEngine.UI;
 using System;
 using System.Globalization;
 using System.Linq;
-using System.Reflection;
 
 /// <summary>
 /// Does the engine's part: builds the scene, runs frames, passes on clicks and the back key, and prints the screen.
@@ -36,7 +35,7 @@ public static class Program
 	// Two seconds of game time, then the screen.
 	static void Run()
 	{
-		for (int a = 0; a < 2 / Time.deltaTime && !Engine.quit; a++)
+		for (int a = 0; a < Math.Round(2 / Time.deltaTime) && !Engine.quit; a++)
 		{
 			Engine.Frame();
 		}
