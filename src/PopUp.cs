@@ -95,7 +95,10 @@ public class PopUp : MonoBehaviour
 	{
         if (cancelAnimation)
         {
-            isSubmitClicked(true);
+            if (isSubmitClicked != null)
+            {
+                isSubmitClicked(true);
+            }
             Close();
         } else { 
             Close(isSubmitClicked);
