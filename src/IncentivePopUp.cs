@@ -98,7 +98,7 @@ public class IncentivePopUp : MonoBehaviour
 
 	public void Cancel(bool isCoinPopUp = false)
 	{
-		StartCoroutine(StartToClose(isSubmitClicked, isCoinPopUp));
+		StartCoroutine(StartToClose(null, isCoinPopUp));
 	}
 
 	public bool IsOpen()
