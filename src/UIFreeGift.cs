@@ -27,6 +27,8 @@ public class UIFreeGift : MonoBehaviour {
 
 		void OnEnable(){
 			Instance = this;
+			// An opening cut short by a disable ends here, so the box can be opened again.
+			isToClose = true;
 			StartCoroutine (ShowGiftBox());
 			ScoreManager.Instance.rubyParent.SetActive (false);
 		}
@@ -49,7 +51,10 @@ public class UIFreeGift : MonoBehaviour {
 		}
 		
 		public void OpenGiftBox () {
-			StartCoroutine (StartToOpen());
+			// isToClose is false while a box is opening, so a second tap opens nothing.
+			if (isToClose) {
+				StartCoroutine (StartToOpen());
+			}
 		}
 
 		IEnumerator StartToOpen(){
