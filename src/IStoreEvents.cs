@@ -7,8 +7,8 @@ public class IStoreEvents : MonoBehaviour
 
 	private void Start()
 	{
-		// Handlers are attached before Initialize so the initialized event is not missed. They are
-		// never detached.
+		// Handlers are attached before Initialize so the initialized event is not missed. OnDestroy
+		// detaches them.
 		StoreEvents.OnSoomlaStoreInitialized += OnSoomlaStoreInitialized;
 		StoreEvents.OnItemPurchaseStarted += OnItemPurchaseStarted;
 		StoreEvents.OnItemPurchased += OnItemPurchased;
@@ -22,6 +22,16 @@ public class IStoreEvents : MonoBehaviour
 		{
 			SoomlaStore.Initialize(new IStoreCredits());
 		}
+	}
+
+	private void OnDestroy()
+	{
+		StoreEvents.OnSoomlaStoreInitialized -= OnSoomlaStoreInitialized;
+		StoreEvents.OnItemPurchaseStarted -= OnItemPurchaseStarted;
+		StoreEvents.OnItemPurchased -= OnItemPurchased;
+		StoreEvents.OnCurrencyBalanceChanged -= OnCurrencyBalanceChanged;
+		StoreEvents.OnMarketPurchaseCancelled -= OnMarketPurchaseCancelled;
+		StoreEvents.OnUnexpectedStoreError -= OnUnexpectedStoreError;
 	}
 
 	public void InitializeRestoreTransactionEvents()

@@ -24,6 +24,7 @@ namespace UnityEngine
 				{
 					Destroy(child.gameObject);
 				}
+				g.GetComponents<MonoBehaviour>().Where(m => m.awoken).ToList().ForEach(m => m.Send("OnDestroy"));
 				g.components.ForEach(c => c.destroyed = true);
 				Engine.objects.Remove(g);
 			}
