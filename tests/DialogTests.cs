@@ -36,6 +36,12 @@ public class DialogTests : GameTest
 		Assert.True(PopUp.Instance.IsOpen());
 		PopUp.Instance.Submit();
 		Assert.True(openWhenSubmitted);
+		Run();
+
+		PopUp.Instance.Open("", "Sure?", "YES", "", true);
+		PopUp.Instance.Submit();
+		Run();
+		Assert.False(PopUp.Instance.IsOpen());
 	}
 
 	[Fact]
@@ -54,7 +60,8 @@ public class DialogTests : GameTest
 		Assert.True(clicked);
 		Assert.False(IncentivePopUp.Instance.IsOpen());
 
-		IncentivePopUp.Instance.Open("New", "", true);
+		clicked = false;
+		IncentivePopUp.Instance.Open("New", "", true, c => clicked = true);
 		Run();
 		Assert.Equal("WATCH", IncentivePopUp.Instance.buttonTextValue.text);
 		Assert.True(IncentivePopUp.Instance.characterHolder.activeSelf);
@@ -62,6 +69,7 @@ public class DialogTests : GameTest
 		IncentivePopUp.Instance.Cancel();
 		Run();
 		Assert.False(IncentivePopUp.Instance.canvas.gameObject.activeSelf);
+		Assert.False(clicked);
 	}
 
 	[Fact]

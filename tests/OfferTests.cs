@@ -61,7 +61,9 @@ public class OfferTests : GameTest
 		ShowPanel("GameOver");
 		ShowPanel("FreeGift");
 		UIFreeGift.Instance.OpenGiftBox();
-		Run(0.9f);
+		Run(0.5f);
+		UIFreeGift.Instance.OpenGiftBox();
+		Run(0.4f);
 		Assert.Equal(0, Coins);
 		Run();
 		Assert.Equal(20, Coins);

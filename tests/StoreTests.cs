@@ -42,6 +42,13 @@ public class StoreTests : GameTest
 		Billing.RaiseStoreErrorForTest(1);
 		Run();
 		Assert.Equal("THERE WAS A PROBLEM DURING PURCHASE!", Dialog);
+
+		// The scene reloaded: the old store events go with their object, and the new one handles each event once.
+		Object.Destroy(Find("IStoreEvents"));
+		new GameObject("IStoreEvents").AddComponent<IStoreEvents>();
+		Run();
+		Billing.RaiseStoreErrorForTest(1);
+		Assert.Equal(3, Count("sound: popUp"));
 	}
 
 	[Fact]
