@@ -16,7 +16,7 @@ public class PurchaseManager : MonoBehaviour {
 
 	public GameObject[] itemPrefabs;
 	public IStoreEvents iStoreEvents;
-	private ScrollRectSnap chracterScrollRectSnap;
+	private ScrollRectSnap characterScrollRectSnap;
 	private const string last_player_saved = "last_player_saved_";
 	private GameObject lastSelectedCharacterItem;
 
@@ -66,13 +66,13 @@ public class PurchaseManager : MonoBehaviour {
 	public List<GameObject> notPurchasedItemList = new List<GameObject>();
 
 	public void ViewItems(Canvas canvas){
-		chracterScrollRectSnap = ScrollRectSnap.Create (characterLists, canvas, new Vector3 (1, 0.4f, 1));
-		chracterScrollRectSnap.selectedSize = 1.5f;
+		characterScrollRectSnap = ScrollRectSnap.Create (characterLists, canvas, new Vector3 (1, 0.4f, 1));
+		characterScrollRectSnap.selectedSize = 1.5f;
 		// GetItemXPos assumes this same spacing of 100 per item.
-		chracterScrollRectSnap.padding.x = 100;
-		chracterScrollRectSnap.gameObject.transform.localRotation = Quaternion.Euler (Vect.zero);
-		chracterScrollRectSnap.gameObject.transform.localPosition = Vect.zero;
-		chracterScrollRectSnap.OnSelect += OnCharacterSelected;
+		characterScrollRectSnap.padding.x = 100;
+		characterScrollRectSnap.gameObject.transform.localRotation = Quaternion.Euler (Vect.zero);
+		characterScrollRectSnap.gameObject.transform.localPosition = Vect.zero;
+		characterScrollRectSnap.OnSelect += OnCharacterSelected;
 		CheckCharacterItems ();
 		ShowLastSelectedItem ();
 	}
@@ -122,9 +122,9 @@ public class PurchaseManager : MonoBehaviour {
 		string name = GetLastItemName ();
 		// GetString returns empty when nothing was saved, so the panel keeps its current position.
 		if (name != string.Empty) {
-			Vector3 pos = chracterScrollRectSnap.scrollPanel.transform.localPosition;
-			pos.x = GetItemXPos (chracterScrollRectSnap, name);
-			chracterScrollRectSnap.scrollPanel.transform.localPosition = pos;
+			Vector3 pos = characterScrollRectSnap.scrollPanel.transform.localPosition;
+			pos.x = GetItemXPos (characterScrollRectSnap, name);
+			characterScrollRectSnap.scrollPanel.transform.localPosition = pos;
 		}
 	}
 
