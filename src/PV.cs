@@ -8,8 +8,3 @@ public class PV
 	public static Vector3 v_0_0_0 = Vector3.zero;
 	public static WaitForSeconds wait_4s = new WaitForSeconds(4);
 }
-
-public class Vect
-{
-	public static Vector3 zero = Vector3.zero;
-}

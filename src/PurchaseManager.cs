@@ -70,8 +70,8 @@ public class PurchaseManager : MonoBehaviour {
 		characterScrollRectSnap.selectedSize = 1.5f;
 		// GetItemXPos assumes this same spacing of 100 per item.
 		characterScrollRectSnap.padding.x = 100;
-		characterScrollRectSnap.gameObject.transform.localRotation = Quaternion.Euler (Vect.zero);
-		characterScrollRectSnap.gameObject.transform.localPosition = Vect.zero;
+		characterScrollRectSnap.gameObject.transform.localRotation = Quaternion.Euler (Vector3.zero);
+		characterScrollRectSnap.gameObject.transform.localPosition = Vector3.zero;
 		characterScrollRectSnap.OnSelect += OnCharacterSelected;
 		CheckCharacterItems ();
 		ShowLastSelectedItem ();
