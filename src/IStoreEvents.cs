@@ -68,7 +68,7 @@ public class IStoreEvents : MonoBehaviour
 	{
 	}
 
-	void OnItemPurchased(PurchasableVirtualItem pv, string s)
+	void OnItemPurchased(PurchasableVirtualItem pv, string payload)
 	{
 
 		// Only the remove-ad item is handled here. Other purchases show no popup.
@@ -87,7 +87,7 @@ public class IStoreEvents : MonoBehaviour
 		}
 	}
 
-	void OnCurrencyBalanceChanged(VirtualCurrency vc, int amount, int am)
+	void OnCurrencyBalanceChanged(VirtualCurrency vc, int balance, int amountAdded)
 	{
 		UIPurchase.UpdateCurrencyInfo();
 		IncentiveService.Instance.CheckOffer();
