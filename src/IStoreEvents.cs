@@ -54,9 +54,9 @@ public class IStoreEvents : MonoBehaviour
 
 		// The default character is given free if not owned, before the last saved character is
 		// applied.
-		if (!IStore.IsPurchased("char1"))
+		if (!IStore.IsPurchased(IStoreIDS.CHARACTER_1))
 		{
-			IStore.Give("char1", 1);
+			IStore.Give(IStoreIDS.CHARACTER_1, 1);
 		}
 
 		PurchaseManager.Instance.SetLastSavedCharacterToGamePlay();
@@ -72,7 +72,7 @@ public class IStoreEvents : MonoBehaviour
 	{
 
 		// Only the remove-ad item is handled here. Other purchases show no popup.
-		if (pv.ID == ".removead")
+		if (pv.ID == IStoreIDS.REMOVE_AD)
 		{
 			AdService.CheckToRemoveAd();
 			AnalyticsService.Report("ad_remove_purchased");
