@@ -128,7 +128,7 @@ public class IncentiveService : MonoBehaviour {
 	}
 
 	bool IsAlreadyRated(){
-		return PlayerPrefs.GetInt (ALREADY_RATED) == 0 ? false : true;
+		return PlayerPrefs.GetInt (ALREADY_RATED) != 0;
 	}
 
 	public static void SetFlagToRate(){
@@ -138,7 +138,7 @@ public class IncentiveService : MonoBehaviour {
 	DateTime GetTime(string timeString){
 		// Expects six unpadded local-time numbers joined by '_', as written by SaveCurrentTime.
 		// int.Parse throws if the stored string has another shape.
-		string [] parts = timeString.Split (new char[1]{ '_' });
+		string [] parts = timeString.Split ('_');
 		return new DateTime (int.Parse (parts [0]), int.Parse (parts [1]), int.Parse (parts [2]), int.Parse (parts [3]), int.Parse (parts [4]), int.Parse (parts [5]));
 	}
 

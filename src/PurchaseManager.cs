@@ -41,8 +41,6 @@ public class PurchaseManager : MonoBehaviour {
 		// The list is filled only once, so calling this again just refreshes the lock state.
 		if (characterLists.Count == 0) {
 			for (int a = 0, b = itemPrefabs.Length; a < b; a++) {
-				GameObject t = itemPrefabs [a];
-				ItemInfo information = t.GetComponent<ItemInfo> ();
 				this.characterLists.Add (itemPrefabs [a]);
 			}
 		}
