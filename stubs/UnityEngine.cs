@@ -120,7 +120,7 @@ namespace UnityEngine
 		public T GetComponent<T>() => gameObject.GetComponent<T>();
 	}
 
-	public enum Space { World, Self }
+	public enum Space { World }
 
 	public class Transform : Component, IEnumerable
 	{
@@ -142,10 +142,10 @@ namespace UnityEngine
 			}
 		}
 
+		// Only the world space that the game uses.
 		public void Rotate(Vector3 eulers, Space relativeTo)
 		{
-			Quaternion q = Quaternion.Euler(eulers);
-			localRotation = relativeTo == Space.World ? q * localRotation : localRotation * q;
+			localRotation = Quaternion.Euler(eulers) * localRotation;
 		}
 
 		public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
